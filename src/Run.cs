@@ -1,0 +1,32 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// A delayed or OnGUI run, driven by the CoroutineHelper singleton.
+/// </summary>
+public class Run {
+
+    public bool isDone;
+    public bool abort;
+    public System.Action onGUIaction;
+
+    /// <summary>
+    /// Runs the action once, after that many seconds of frame time.
+    /// </summary>
+    public static Run After(float aDelay, System.Action aAction)
+    {
+        var tmp = new Run();
+        CoroutineHelper.Instance.StartCoroutine(tmp.RunAfter(aDelay, aAction));
+        return tmp;
+    }
+
+    private IEnumerator RunAfter(float aDelay, System.Action aAction)
+    {
+        yield return new WaitForSeconds(aDelay);
+        if (!abort)
+        {
+            aAction();
+        }
+        isDone = true;
+    }
+}
