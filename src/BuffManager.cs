@@ -53,8 +53,8 @@ public class BuffManager : MonoBehaviour {
                 if (buff[i]) {
                     buffTime[i]--;
 
-                    //Refresh the icons every 299 seconds.
-                    if (buffTime[i] % 299 == 0) {
+                    //Refresh the icons when the multiplier steps down, every 300 seconds.
+                    if (buffTime[i] % 300 == 299) {
                         RefreshIcon();
                     }
 

@@ -38,11 +38,12 @@ public class CameraManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// No guard here: starting this mid-shake saves the current offset position as the rest
-    /// position.
+    /// Started mid-shake, it keeps the rest position saved when that shake began.
     /// </summary>
     public void InitShakeLoop(float intensity) {
-        nowPosition = from.localPosition;
+        if (!isShake && !isShakeLoop) {
+            nowPosition = from.localPosition;
+        }
         shakeIntensity = intensity;
         shakeDecay = 0f;
         isShakeLoop = true;

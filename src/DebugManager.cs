@@ -44,8 +44,9 @@ public class DebugManager : MonoBehaviour {
 
     //Function set debug text.
     public void Debug(string s) {
-        // A new message while one is showing replaces the text, but the 5 s timer is not reset.
+        // A new message while one is showing replaces the text and restarts the 5 s timer.
         isDebug = true;
+        time = 0f;
         textDebug.text = string.Empty + s;
         panelDebug.GetComponent<AnimationController>().SetActive(true);
     }

@@ -84,6 +84,10 @@ public class ManagerTests : Play {
 
         Do("wait 20");
         Assert.False(Shown(Bar.TrimEnd('/')));
+
+        BuffManager.instance.AddBuff(BuffManager.TYPE.INCOME, 601);
+        Do("wait 2");
+        Assert.Equal("x4", Text(Bar + "ButtonBuff1/Text"));
     }
 
     [Fact]
@@ -130,7 +134,9 @@ public class ManagerTests : Play {
     public void MessageHidesFiveSecondsLater() {
         Start();
         DebugManager.instance.Debug("hello");
-        Assert.Equal("hello", Text("Canvas/PanelDebug/Text"));
+        Do("wait 4");
+        DebugManager.instance.Debug("again");
+        Assert.Equal("again", Text("Canvas/PanelDebug/Text"));
 
         Do("wait 4.9");
         Assert.True(Shown("Canvas/PanelDebug"));
@@ -173,6 +179,8 @@ public class ManagerTests : Play {
         Do("wait 0.5");
         Assert.Equal(new Vector3(1f, 2f, 3f), camera.localPosition);
 
+        AudioManager.instance.AudioNo();
+        Do("wait 0.05");
         CameraManager.instance.InitShakeLoop(0.05f);
         Do("wait 5");
         Assert.NotEqual(new Vector3(1f, 2f, 3f), camera.localPosition);
