@@ -148,7 +148,7 @@ public class ManagerTests : Play {
     public void SoundsThrottleTapsSetGenreVolumesAndWhistle() {
         Start();
         Do("down Canvas/ButtonTap", "up Canvas/ButtonTap", "down Canvas/ButtonTap", "up Canvas/ButtonTap");
-        Assert.Equal(2, Engine.Log.FindAll(l => l == "sound: tapHit").Count);
+        Assert.Equal(2, Count("sound: tapHit"));
         Assert.Single(Engine.Log.FindAll(l => l.StartsWith("sound: tap") && l != "sound: tapHit"));
         Do("wait 0.8", "down Canvas/ButtonTap");
         Assert.Equal(2, Engine.Log.FindAll(l => l.StartsWith("sound: tap") && l != "sound: tapHit").Count);

@@ -43,6 +43,10 @@ public abstract class Play : IDisposable {
         return Engine.Log.Contains(line);
     }
 
+    protected static int Count(string line) {
+        return Engine.Log.FindAll(l => l == line).Count;
+    }
+
     protected static GlobalVariable Numbers {
         get { return GlobalVariable.instance; }
     }

@@ -8,10 +8,6 @@ public class PlayTests : Play {
 
     const string Phone = "Canvas/PanelAlertPhoneCall/";
 
-    int Count(string line) {
-        return Engine.Log.FindAll(l => l == line).Count;
-    }
-
     [Fact]
     public void ConcertEndsSoonerWithTapsAndPaysWithTheConcertBuff() {
         Start();
