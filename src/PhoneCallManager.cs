@@ -146,7 +146,7 @@ public class PhoneCallManager : MonoBehaviour {
 			reward = new int[3]{ 1, 0, 0 };
 		}
 
-		// The call timer stops while the offer is open. ButtonYesNowListener restarts it.
+		// The call timer stops while the offer is open. ButtonYesNoListener restarts it.
 		isInit = false;
 	}
 
@@ -235,7 +235,7 @@ public class PhoneCallManager : MonoBehaviour {
 			string s = "\"Reach daily ADS\"\n(You just get normal reward..)";
 			DebugManager.instance.Debug (""+s);
 		}
-		ButtonYesNowListener ();
+		ButtonYesNoListener ();
 	}
 
 	private void ButtonNoListener(){
@@ -246,13 +246,13 @@ public class PhoneCallManager : MonoBehaviour {
 			// losing call.
 			AdmobExec.instance.ShowIntersitial (true);
 		}
-		ButtonYesNowListener ();
+		ButtonYesNoListener ();
 	}
 
 	/// <summary>
 	/// Shared close path for both Yes and No. It resets the call timer and hands focus back.
 	/// </summary>
-	private void ButtonYesNowListener(){
+	private void ButtonYesNoListener(){
 		time = 0;
 		isShown = false;
 
