@@ -35,7 +35,7 @@ public class CostumeManager : MonoBehaviour {
 
     private GlobalVariable globalVariable; //Centre of game variable with save and load system (local).
 
-    private Transform content; //Content in panel marketing.
+    private Transform content; //Content in panel wardrobe.
     private Transform firework; //Firework.
 
     //Game object costume.
@@ -73,8 +73,8 @@ public class CostumeManager : MonoBehaviour {
         int length = content.childCount;
         for (int i = 0; i < length; i++) {
             // Each row must be named by its number as a string, from "1" up to childCount.
-            Button bMarketingBuy = content.FindChild((i + 1) + "").FindChild("ButtonBuy").GetComponent<Button>();
-            bMarketingBuy.onClick.AddListener(() => { MarketingBuyButtonListener(bMarketingBuy); });
+            Button bCostumeBuy = content.FindChild((i + 1) + "").FindChild("ButtonBuy").GetComponent<Button>();
+            bCostumeBuy.onClick.AddListener(() => { CostumeBuyButtonListener(bCostumeBuy); });
 
             RefreshContent(i + 1);
         }
@@ -141,7 +141,7 @@ public class CostumeManager : MonoBehaviour {
     }
 
     //Button buy listener.
-    private void MarketingBuyButtonListener(Button b) {
+    private void CostumeBuyButtonListener(Button b) {
         GameObject o = b.transform.parent.gameObject;
         // The row number comes from the parent object's name; a name that is not a number throws
         // FormatException.
