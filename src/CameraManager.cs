@@ -7,7 +7,7 @@ using UnityEngine;
 public class CameraManager : MonoBehaviour {
     public static CameraManager instance;
 
-    private Transform from; //From.
+    private Transform mainCamera; //Main camera.
     private Vector3 nowPosition; //Location is now.
 
     private bool isShake; //Flag shake.
@@ -22,14 +22,14 @@ public class CameraManager : MonoBehaviour {
     }
 
     void Start() {
-        from = transform.parent.FindChild("Main Camera").transform;
+        mainCamera = transform.parent.FindChild("Main Camera");
     }
 
     public void InitShake() {
 
         //Be carefull with that, don't put while shake still on going.
         if (!isShake && !isShakeLoop) {
-            nowPosition = from.localPosition;
+            nowPosition = mainCamera.localPosition;
             // 0.2 intensity fading 0.01 per frame lasts about 20 frames.
             shakeIntensity = 0.2f;
             shakeDecay = 0.01f;
@@ -42,7 +42,7 @@ public class CameraManager : MonoBehaviour {
     /// </summary>
     public void InitShakeLoop(float intensity) {
         if (!isShake && !isShakeLoop) {
-            nowPosition = from.localPosition;
+            nowPosition = mainCamera.localPosition;
         }
         shakeIntensity = intensity;
         shakeDecay = 0f;
@@ -69,11 +69,11 @@ public class CameraManager : MonoBehaviour {
 
     private void ShakeOnce() {
         if (shakeIntensity > 0) {
-            from.localPosition = nowPosition + Random.insideUnitSphere * shakeIntensity;
+            mainCamera.localPosition = nowPosition + Random.insideUnitSphere * shakeIntensity;
             shakeIntensity -= shakeDecay;
 
         } else if (isShake) {
-            from.localPosition = nowPosition;
+            mainCamera.localPosition = nowPosition;
             isShake = false;
         }
     }
@@ -81,14 +81,14 @@ public class CameraManager : MonoBehaviour {
     private void ShakeLoop() {
         // Until the end is requested the intensity stays fixed, because the loop's decay is 0.
         if (!isShakeLoopEnd) {
-            from.localPosition = nowPosition + Random.insideUnitSphere * shakeIntensity;
+            mainCamera.localPosition = nowPosition + Random.insideUnitSphere * shakeIntensity;
 
         } else if (shakeIntensity > 0) {
-            from.localPosition = nowPosition + Random.insideUnitSphere * shakeIntensity;
+            mainCamera.localPosition = nowPosition + Random.insideUnitSphere * shakeIntensity;
             shakeIntensity -= shakeDecay;
 
         } else if (isShakeLoop) {
-            from.localPosition = nowPosition;
+            mainCamera.localPosition = nowPosition;
 
             isShakeLoop = false;
             isShakeLoopEnd = false;
