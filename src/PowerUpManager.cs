@@ -61,7 +61,7 @@ public class PowerUpManager : MonoBehaviour {
 		if (globalVariable.diamondTotal >= diamondNeed) {
 			print ("Buy power up success..");
 
-			globalVariable.SpendDiamond(1f*diamondNeed);
+			globalVariable.SpendDiamond(diamondNeed);
 
 			BuffManager.instance.AddBuff ((BuffManager.TYPE)number, 300);
 

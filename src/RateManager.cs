@@ -65,7 +65,7 @@ public class RateManager : MonoBehaviour {
 
 		// The star's object name must be the number 1 to 5, because it indexes rateString.
 		starNumber = int.Parse ("" + t.gameObject.name);
-		textRate.GetComponent<Text> ().text = "" + rateString [starNumber - 1];
+		textRate.text = "" + rateString [starNumber - 1];
 
 		for (int i = 0; i < 5; i++) {
 			if (i + 1 <= starNumber) {
