@@ -167,7 +167,6 @@ public class PhoneCallManager : MonoBehaviour {
 		if (!isClicked) {
 			isClicked = true;
 
-			number = int.Parse("" + g.name [g.name.Length - 1]);
 			print ("Bonus " + number + "..");
 
 			StartCoroutine (BonusCoroutine (number));
