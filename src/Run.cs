@@ -15,9 +15,9 @@ public class Run {
     /// </summary>
     public static Run After(float aDelay, System.Action aAction)
     {
-        var tmp = new Run();
-        CoroutineHelper.Instance.StartCoroutine(tmp.RunAfter(aDelay, aAction));
-        return tmp;
+        var run = new Run();
+        CoroutineHelper.Instance.StartCoroutine(run.RunAfter(aDelay, aAction));
+        return run;
     }
 
     private IEnumerator RunAfter(float aDelay, System.Action aAction)
